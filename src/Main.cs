@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System;
 using System.Windows.Forms;
 using System.Media;
+using Control = GTA.Control;
 
 namespace Deadeye
 {
