@@ -45,7 +45,7 @@ namespace Deadeye
                 if (Game.IsControlJustPressed(0, Control.Cover))
                 {
                     // Play "lock on" sound.
-                    soundPlayer = new SoundPlayer("scripts\\Deadeye\\Sound\\deadeye_target.wav");
+                    soundPlayer = new SoundPlayer("scripts/Deadeye/Sound/deadeye_target.wav");
                     soundPlayer.Play();
 
                     // The ray runs 1000 units from the camera and skips the player's own ped, so a
