@@ -11,7 +11,7 @@ namespace GTA
 {
     public enum Control { Attack, Cover }
     public enum WeaponHash : uint { Revolver = 0xC1B3C3D1 }
-    public enum IntersectOptions { Everything = -1 }
+    public enum IntersectOptions { Everything }
 
     public static class Game
     {
