@@ -13,14 +13,14 @@ namespace GTA.Native
 
     public static class Function
     {
-        // Running screen effects and requested animation dictionaries.
-        static readonly HashSet<string> started = new HashSet<string>();
+        static readonly HashSet<string> screenEffects = new HashSet<string>(), animDicts = new HashSet<string>();
 
         public static void Call(Hash hash, params object[] arguments)
         {
             Console.WriteLine((hash + " " + string.Join(" ", arguments)).TrimEnd());
-            if (hash == Hash._START_SCREEN_EFFECT || hash == Hash.REQUEST_ANIM_DICT) started.Add((string)arguments[0]);
-            if (hash == Hash._STOP_SCREEN_EFFECT) started.Remove((string)arguments[0]);
+            if (hash == Hash._START_SCREEN_EFFECT) screenEffects.Add((string)arguments[0]);
+            if (hash == Hash._STOP_SCREEN_EFFECT) screenEffects.Remove((string)arguments[0]);
+            if (hash == Hash.REQUEST_ANIM_DICT) animDicts.Add((string)arguments[0]);
         }
 
         public static T Call<T>(Hash hash, params object[] arguments)
@@ -45,8 +45,8 @@ namespace GTA.Native
                 h ^= h >> 11;
                 return (T)(object)unchecked((int)(h + (h << 15)));
             }
-            // _GET_SCREEN_EFFECT_IS_ACTIVE and HAS_ANIM_DICT_LOADED.
-            return (T)(object)started.Contains((string)arguments[0]);
+            var names = hash == Hash.HAS_ANIM_DICT_LOADED ? animDicts : screenEffects;
+            return (T)(object)names.Contains((string)arguments[0]);
         }
     }
 }
