@@ -51,7 +51,7 @@ namespace Deadeye
                     // The ray runs 1000 units from the camera and skips the player's own ped, so a
                     // mark never lands on the player.
                     var raycastResult = World.Raycast(GameplayCamera.Position, GameplayCamera.Direction, 1000, IntersectOptions.Everything, Game.Player.Character);
-                    targetCoords.Add(raycastResult.HitCoords);
+                    if (raycastResult.DitHitAnything) targetCoords.Add(raycastResult.HitCoords);
                 }
 
                 // Check if the player has pressed attack (eg. left click).

@@ -64,6 +64,7 @@ namespace GTA
     public struct RaycastResult
     {
         public Vector3 HitCoords;
+        public bool DitHitAnything;
     }
 
     public static class World
@@ -73,7 +74,7 @@ namespace GTA
         {
             var distance = -source.Z / direction.Z;
             if (!(distance >= 0 && distance <= maxDistance)) return new RaycastResult();
-            return new RaycastResult { HitCoords = new Vector3(source.X + direction.X * distance, source.Y + direction.Y * distance, 0) };
+            return new RaycastResult { HitCoords = new Vector3(source.X + direction.X * distance, source.Y + direction.Y * distance, 0), DitHitAnything = true };
         }
 
         public static void ShootBullet(Vector3 source, Vector3 target, Ped owner, WeaponHash weapon, int damage) =>

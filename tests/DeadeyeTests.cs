@@ -55,7 +55,7 @@ namespace Deadeye.Tests
         [Fact]
         public void CoverMarksTheAimedSpot()
         {
-            Run(Mark2);
+            Run(Mark2 + "aim 0 10 20\ncover\n");
             Assert.Equal(new[] { new Vector3(0, 10, 0), new Vector3(5, 5, 0) }, Main.targetCoords);
         }
 
