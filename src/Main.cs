@@ -45,6 +45,7 @@ namespace Deadeye
                 if (Game.IsControlJustPressed(0, Control.Cover))
                 {
                     // Play "lock on" sound.
+                    soundPlayer.Dispose();
                     soundPlayer = new SoundPlayer("scripts/Deadeye/Sound/deadeye_target.wav");
                     soundPlayer.Play();
 
