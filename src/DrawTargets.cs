@@ -20,6 +20,7 @@ namespace Deadeye
             {
                 // Each marker gets its own rising index. The list is read every tick, so a marker
                 // vanishes once its target is removed.
+                if (UI.WorldToScreen(Main.targetCoords[c]).IsEmpty) continue;
                 UI.DrawTexture(@"scripts/Deadeye/UI/dead_eye_x.png", i++, -9999, 50, UI.WorldToScreen(Main.targetCoords[c]), new Size(20, 20));
             }
         }
