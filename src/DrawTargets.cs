@@ -20,8 +20,9 @@ namespace Deadeye
             {
                 // Each marker gets its own rising index. The list is read every tick, so a marker
                 // vanishes once its target is removed.
-                if (UI.WorldToScreen(Main.targetCoords[c]).IsEmpty) continue;
-                UI.DrawTexture(@"scripts/Deadeye/UI/dead_eye_x.png", i++, -9999, 50, UI.WorldToScreen(Main.targetCoords[c]), new Size(20, 20));
+                var screen = UI.WorldToScreen(Main.targetCoords[c]);
+                if (screen.IsEmpty) continue;
+                UI.DrawTexture(@"scripts/Deadeye/UI/dead_eye_x.png", i++, -9999, 50, screen, new Size(20, 20));
             }
         }
     }
